@@ -62,8 +62,8 @@ namespace Mono.WebKit
                 return EnterpriseServicesHelper.CreateConstructionReturnMessage((IConstructionCallMessage)msg, (MarshalByRefObject)GetTransparentProxy());
             }
 
-            Type returnType = ((System.Reflection.MethodInfo)oCall.MethodBase).ReturnType;
-            object oReturn = returnType.IsValueType && returnType != typeof(void) ? Activator.CreateInstance(returnType) : null;
+            Type oReturnType = ((System.Reflection.MethodInfo)oCall.MethodBase).ReturnType;
+            object oReturn = oReturnType.IsValueType && oReturnType != typeof(void) ? Activator.CreateInstance(oReturnType) : null;
             switch (oCall.MethodName)
             {
                 case "Load":
