@@ -11,18 +11,18 @@ namespace Common
     public static class Utilities
     {
         /// <summary>
-        /// Any failure, including a layout not in the list or a missing document body, is
-        /// swallowed, so the caller gets no files and no error.
+        /// A failure, such as a missing document body or a file that cannot be saved, is thrown
+        /// to the caller; a layout not in the list writes no pieces.
         /// </summary>
         public static void Capture(string strURL, string strFileName, string strSep, string strExe, ImageFormat imgFormat, bool bCut)
         {
+            WebBrowser oWeb = new WebBrowser();
             try
             {
                 string strSize = "";
                 int iHeight = -1;
                 int iCutHeight = -1;
                 int iSplitCount = -1;
-                WebBrowser oWeb = new WebBrowser();
 
                 oWeb.ScrollBarsEnabled = false;
                 // ActiveX 사용 거부 에러 방지
@@ -92,6 +92,7 @@ namespace Common
                         // Piece numbers are padded to two digits, e.g. "report_01.jpg", so files
                         // sort in page order up to 99 pieces.
                         cloneBitmap.Save(strFileName + strSep + iStart.ToString().PadLeft(2, '0') + "." + strExe, imgFormat);
+                        cloneBitmap.Dispose();
                     }
                 }
                 else
@@ -99,10 +100,16 @@ namespace Common
                     oWeb.DrawToBitmap(oBitmap, new Rectangle(0, 0, oWeb.Width, oWeb.Height));
                     oBitmap.Save(strFileName + "." + strExe, imgFormat);
                 }
-                oWeb.Dispose();
+                oBitmap.Dispose();
+                oBitmap2.Dispose();
             }
             catch (Exception e)
             {
+                throw;
+            }
+            finally
+            {
+                oWeb.Dispose();
             }
         }
         /// <summary>
@@ -188,7 +195,7 @@ namespace Common
             }
             catch (Exception e)
             {
-                return oDt;
+                throw;
             }
 
 

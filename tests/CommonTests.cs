@@ -45,13 +45,13 @@ namespace Common.Tests
         }
 
         [Fact]
-        public void ChangeToDataTableStopsAtAColumnWithoutTag()
+        public void ChangeToDataTableThrowsAtAColumnWithoutTag()
         {
             DataTable oQuery = new DataTable();
             oQuery.Columns.Add("CODE");
             oQuery.Rows.Add("A01");
 
-            Assert.Empty(Utilities.ChangeToDataTable(oQuery, MakeSheet("CODE", null)).Rows);
+            Assert.Throws<NullReferenceException>(() => Utilities.ChangeToDataTable(oQuery, MakeSheet("CODE", null)));
         }
 
         [Fact]
@@ -124,6 +124,14 @@ namespace Common.Tests
                 Assert.Equal(new Size(800, 1000), oImage.Size);
                 Assert.Equal(((ImageFormat)new ImageFormatConverter().ConvertFromString(strFormat)).Guid, oImage.RawFormat.Guid);
             }
+        }
+
+        [Fact]
+        public void CaptureThrowsWhenTheImageCannotBeSaved()
+        {
+            string strFolder = WritePage(1000);
+
+            Assert.ThrowsAny<Exception>(() => Utilities.Capture(new Uri(Path.Combine(strFolder, "page.html")).AbsoluteUri, Path.Combine(strFolder, "missing", "report"), "_", "png"));
         }
     }
 }
